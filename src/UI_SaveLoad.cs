@@ -18,6 +18,7 @@ public class UI_SaveLoad : MonoBehaviour {
 
     void Start () {
         instance = this;
+        SaveDataController.Instance.onLoadingOrSavingProgress += HandleLevelSerializerProgress;
 
         slot1.headerText.text = "Slot 1";
         slot2.headerText.text = "Slot 2";

@@ -11,8 +11,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
         internal bool destroyed;
+
+        // A component's name is its object's
+        public string name
+        {
+            get { Component c = this as Component; return c != null ? c.gameObject.name : objectName; }
+            set { objectName = value; }
+        }
 
         // True while the object lives
         public static implicit operator bool(Object o)
