@@ -1,5 +1,5 @@
-// Example host: does the Unity player's part and no more. It builds the MainMenu and Game scenes in code, as their scene
-// files would, runs frames and passes in the touches, clicks and axes typed on standard input, one command a line.
+// Example host: does the Unity player's part. It builds the MainMenu and Game scenes in code, as their scene files
+// would, runs frames and passes in what is typed on standard input.
 using System;
 using System.Collections.Generic;
 using System.Linq;

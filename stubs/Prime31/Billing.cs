@@ -13,11 +13,6 @@ namespace Prime31
     public class GooglePurchase
     {
         public string productId;
-
-        public override string ToString()
-        {
-            return "GooglePurchase " + productId;
-        }
     }
 
     public class GoogleSkuInfo

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's services (not Unity itself): physics, a pinhole camera, touch input, time,
-// logging, application, settings and the plain assets the scripts name.
+// Stand-in for the Unity engine's services (not Unity itself): physics, camera, input, application and settings.
 using System;
 using System.Collections.Generic;
 using System.IO;
