@@ -17,7 +17,6 @@ namespace Prime31
 
     public class GoogleSkuInfo
     {
-        public string productId;
     }
 
     public static class IAP
