@@ -49,7 +49,7 @@ public class Camera_Player_Controller : MonoBehaviour
         parentTran = transform; // Get transform of the parent
 
         // Enable mouse input in editor
-        if ((Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) && useMouseInput)
+        if ((Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor))
         {
             useMouseInput = true;
         }
@@ -151,6 +151,7 @@ public class Camera_Player_Controller : MonoBehaviour
                             TutorialController.GoToNextStep();
                         }
                     }
+                    break; // One gesture a frame
                 }
             }
         }

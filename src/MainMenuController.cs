@@ -198,7 +198,7 @@ public class MainMenuController : MonoBehaviour
         {
             loadingText.text = "Loading " + (async.progress * 100f).ToString() + "%";
             Debug.Log("Loading " + (async.progress * 100f).ToString() + "%");
-            yield return async;
+            yield return null;
         }
     }
 

@@ -53,6 +53,7 @@ public class UI_Object_Controller : MonoBehaviour {
         {
             Destroy(scrollviewObjectHolder.GetChild(i).gameObject);
         }
+        scrollviewObjectHolder.sizeDelta = new Vector2(scrollviewObjectHolder.sizeDelta.x, 0f);
     }
 
     public void OnObjectCreateClicked(ObjectInfo objectInfo)

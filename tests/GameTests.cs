@@ -39,7 +39,7 @@ public class GameTests
 
         Play.Run("click Objects/scrollviewObjectHolder/0");
         TwoFingers("300 200", "500 400");
-        Assert.Equal(-9f, Mathf.Atan2(Rig.forward.x, Rig.forward.z) * Mathf.Rad2Deg, 0);
+        Assert.Equal(-4.5f, Mathf.Atan2(Rig.forward.x, Rig.forward.z) * Mathf.Rad2Deg, 1);
         Assert.Equal(Rig.forward.x, ObjectManager.placingObject.transform.forward.x, 2);
     }
 
