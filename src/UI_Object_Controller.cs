@@ -20,7 +20,7 @@ public class UI_Object_Controller : MonoBehaviour {
 
     public void AddObjectToScrollview(ObjectInfo objectInfo)
     {
-        RectTransform newObject = (RectTransform)Instantiate(templateObject);
+        RectTransform newObject = Instantiate(templateObject);
 
         if (objectInfo.isProOnly)
         {
