@@ -26,7 +26,7 @@ public class Camera_Player_Controller : MonoBehaviour
     public        EventSystem sceneEventSystem; // event system used for raycast
 	
 	
-    private Transform cameraTran; // Transform of the cameraHolder holding the camera
+    private Transform cameraTran; // Transform of the camera
     private Transform parentTran; // Transform of the cameraHolder holding the camera
     private Vector3   targetPositionParent; // Where to move the cam parent
     private Vector3   localTargetPositionChild; // Where to zoom the cam child
@@ -49,7 +49,7 @@ public class Camera_Player_Controller : MonoBehaviour
         parentTran = transform; // Get transform of the parent
 
         // Enable mouse input in editor
-        if ((Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor))
+        if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
         {
             useMouseInput = true;
         }
@@ -93,9 +93,6 @@ public class Camera_Player_Controller : MonoBehaviour
                 if(sceneEventSystem.IsPointerOverGameObject(t.fingerId))
                     continue;
 			
-                var distance = 0f;
-                var tmpRot = transform.rotation;
-			
                 if (Input.touchCount == 1)
                 {
                     if (t.phase == TouchPhase.Began)
@@ -131,8 +128,7 @@ public class Camera_Player_Controller : MonoBehaviour
                     // Zoom
                     if (Mathf.Abs(GestureController.pinchDistanceDelta) > 0f)
                     {
-                        distance = GestureController.pinchDistanceDelta;
-                        localTargetPositionChild += new Vector3(0f, distance * zoomSpeed, 0f); // Zoom in
+                        localTargetPositionChild += new Vector3(0f, GestureController.pinchDistanceDelta * zoomSpeed, 0f); // Zoom in
                         localTargetPositionChild.y = Mathf.Clamp(localTargetPositionChild.y, minZoomYPos, maxZoomYPos); // Limit zooming
                         
                         if (TutorialController.IsTutorialBussy && TutorialController.IsInCurrentStep(TutorialController.TutorialProgress.Zoom))
